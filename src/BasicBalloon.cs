@@ -90,6 +90,7 @@ public class BasicBalloon : MonoBehaviour
         // Points scale with how many balloons this ball has already hit, e.g. a blue balloon as
         // the third hit gives 100 * 3 = 300.
         scoreObject.GetComponent<ScoreTracking>().addScore(pointsPerBalloon*ball.multiplier);
+        scoreObject.GetComponent<ScoreTracking>().setMultiplier(ball.multiplier);
         scoreObject.GetComponent<ScoreTracking>().balloonPopped();
         StartCoroutine(PopBalloon());
     }
