@@ -113,8 +113,8 @@ public class BasicBalloon : MonoBehaviour
         {
             float moveX = transform.position.x;
             // x drifts left at speed per second while y oscillates around the spawn height; z is
-            // pinned to 1.
-            transform.position = new Vector3(moveX + (-1f * speed * Time.deltaTime), SpawnPosition.y + (randomAmplitude * Mathf.Sin(Time.time * speed + randomOffset)), 1f);
+            // kept, so menu balloons stay behind the menu.
+            transform.position = new Vector3(moveX + (-1f * speed * Time.deltaTime), SpawnPosition.y + (randomAmplitude * Mathf.Sin(Time.time * speed + randomOffset)), transform.position.z);
         }
        
     }
