@@ -13,7 +13,7 @@ namespace UnityEngine
         public static readonly Dictionary<string, Action> Scenes = new Dictionary<string, Action>();
         public static readonly List<GameObject> Objects = new List<GameObject>();
         public static string Scene { get; private set; }
-        public static bool Quit { get; internal set; }
+        public static bool Quit { get; set; }
         internal static double now;
         internal static string next;
         internal static readonly List<Job> jobs = new List<Job>();
