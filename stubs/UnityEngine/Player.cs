@@ -62,13 +62,13 @@ namespace UnityEngine
         public static void Frame(bool button)
         {
             Input.Next(button);
-            foreach (MonoBehaviour b in Behaviours().Where(b => !b.started))
+            foreach (MonoBehaviour b in Object.FindObjectsOfType<MonoBehaviour>().Where(b => !b.started))
             {
                 b.started = true;
                 Send(b, "Start");
             }
             Physics2D.Step();
-            foreach (MonoBehaviour b in Behaviours().Where(b => b.started)) Send(b, "Update");
+            foreach (MonoBehaviour b in Object.FindObjectsOfType<MonoBehaviour>().Where(b => b.started)) Send(b, "Update");
             now += Time.deltaTime;
             foreach (Job job in jobs.ToArray())
             {
@@ -89,8 +89,6 @@ namespace UnityEngine
             doomed.Clear();
             if (next != null) Load(next);
         }
-
-        static List<MonoBehaviour> Behaviours() => Object.FindObjectsOfType<MonoBehaviour>().ToList();
 
         internal static void Send(GameObject target, string message, object arg)
         {
