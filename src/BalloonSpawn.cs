@@ -49,14 +49,14 @@ public class BalloonSpawn : MonoBehaviour
         // three enum values.
         BalloonType currentBalloonType = (BalloonType) Random.Range(0, 3);
         setBalloonColor(currentBalloonType);
-        GameObject balloonCopy = Instantiate(Balloon, location, Quaternion.identity) as GameObject;
+        GameObject balloonCopy = Instantiate(Balloon, location, Quaternion.identity);
         balloonCopy.GetComponent<BasicBalloon>().CurrentBalloonType = spawnBalloonType;
     }
 
     void spawnBalloon()
     {
         Vector3 location = transform.position + new Vector3(Random.Range(-1f, 1f), Random.Range(-1f, 1f));
-        GameObject balloonCopy = Instantiate(Balloon, location, Quaternion.identity) as GameObject;
+        GameObject balloonCopy = Instantiate(Balloon, location, Quaternion.identity);
         // Uses whatever type was last set, so a level must call one of the set methods before
         // startSpawnPoint.
         balloonCopy.GetComponent<BasicBalloon>().CurrentBalloonType = spawnBalloonType;
@@ -67,7 +67,7 @@ public class BalloonSpawn : MonoBehaviour
         Vector3 location = transform.position + new Vector3(Random.Range(-1f, 1f), Random.Range(-1f, 1f), 3f);
         BalloonType currentBalloonType = (BalloonType)Random.Range(0, 3);
         setBalloonColor(currentBalloonType);
-        GameObject balloonCopy = Instantiate(Balloon, location, Quaternion.identity) as GameObject;
+        GameObject balloonCopy = Instantiate(Balloon, location, Quaternion.identity);
         balloonCopy.GetComponent<BasicBalloon>().CurrentBalloonType = spawnBalloonType;
     }
 

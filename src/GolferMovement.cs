@@ -14,17 +14,17 @@ public class GolferMovement : MonoBehaviour
     {
         // Index 0 is the back swing, 1 idle and 2 the forward swing, so the list needs at least
         // three controllers.
-        GetComponent<Animator>().runtimeAnimatorController = animations[0] as RuntimeAnimatorController;
+        GetComponent<Animator>().runtimeAnimatorController = animations[0];
     }
 
     public void IdlePenguin()
     {
-        GetComponent<Animator>().runtimeAnimatorController = animations[1] as RuntimeAnimatorController;
+        GetComponent<Animator>().runtimeAnimatorController = animations[1];
     }
 
     public void SwingForward()
     {
         GameObject.FindGameObjectWithTag("GolfSwingSound").GetComponent<AudioSource>().Play();
-        GetComponent<Animator>().runtimeAnimatorController = animations[2] as RuntimeAnimatorController;
+        GetComponent<Animator>().runtimeAnimatorController = animations[2];
     }
 }
