@@ -239,6 +239,6 @@ public class ScoreTracking : MonoBehaviour
         yield return new WaitForSeconds(7);
         LevelOne();
         // Shows the first level's target once the seven second intro ends.
-        setBalloonsLeft(balloonsNeeded); ;
+        setBalloonsLeft(balloonsNeeded);
     }
 }
