@@ -207,8 +207,8 @@ public class ScoreTracking : MonoBehaviour
         balloonsPopped = 0;
 
         GameObject balloonsLeftText = GameObject.FindGameObjectWithTag("BalloonsLeft");
-        Text Lives = balloonsLeftText.GetComponent<Text>();
-        Lives.text = "x ∞";
+        Text balloonsLeft = balloonsLeftText.GetComponent<Text>();
+        balloonsLeft.text = "x ∞";
         balloonSpawn.startSpawnPointRandom();
     }
 
